@@ -1,11 +1,8 @@
 using System;
 using GeoModule.Common;
 using GeoModule.Dialog;
-using GeoModule.Geometry;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
-using GeoModule.GeoDotNetServices;
-using GeoModule.View;
 
 
 namespace GeoModuleHost
