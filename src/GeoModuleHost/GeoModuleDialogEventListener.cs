@@ -14,9 +14,9 @@ namespace GeoModuleHost
         /// </summary>
         unsafe IGeoModuleDialogEventListener* _pListener;
 
-        public unsafe GeoModuleDialogEventListener(IGeoModuleDialogEventListener* pListner)
+        public unsafe GeoModuleDialogEventListener(IGeoModuleDialogEventListener* pListener)
         {
-            _pListener = pListner;
+            _pListener = pListener;
         }
 
         private unsafe void ResetpListener()
