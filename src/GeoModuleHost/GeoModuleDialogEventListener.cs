@@ -21,7 +21,7 @@ namespace GeoModuleHost
 
         private unsafe void ResetpListener()
         {
-            _pListener = (IGeoModuleDialogEventListener*)0;
+            _pListener = null;
         }
 
         public void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
@@ -41,7 +41,7 @@ namespace GeoModuleHost
         /// </summary>
         public void CurrentDomain_UnhandledException(Object sender, UnhandledExceptionEventArgs e)
         {
-            Exception ex = ((Exception)e.ExceptionObject);
+            Exception ex = (Exception)e.ExceptionObject;
             if (ex != null)
             {
                 ErrorHandler.WriteToFile( "Host Dll - Dispatcher_UnhandledException: ");
