@@ -53,9 +53,9 @@ namespace GeoModuleHost
         /// Only the managed copy of the native listener pointer is cleared here; the listener
         /// itself is not released. A call with false leaves the pointer untouched.
         /// </summary>
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)]bool e)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
         {
-            if (e == true)
+            if (disposing)
             {
                 _pListener=null;
             }
